@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Alrenix.Framework.Saving
+{
+    public class SaveIdentifier
+    {
+    }
+}

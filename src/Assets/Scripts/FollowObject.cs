@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class FollowObject : MonoBehaviour
+{
+	public Transform objectToFollow;
+	private Vector3 offset;
+
+	void Start ()
+	{
+		offset = transform.position - objectToFollow.position;
+	}
+
+	void LateUpdate ()
+	{
+		transform.position = new Vector3 (objectToFollow.position.x, transform.position.y - offset.y, objectToFollow.position.z) + offset;
+	}
+}

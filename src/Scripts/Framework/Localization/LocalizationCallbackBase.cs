@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Alrenix.Framework
+{
+	public class LocalizationCallbackBase : MonoBehaviour {
+
+		// This should return the replacement string
+		public virtual string GetReplacedStat ()
+		{
+			return "REPLACED STAT";
+		}
+	}
+
+}

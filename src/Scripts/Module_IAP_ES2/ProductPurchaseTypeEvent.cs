@@ -1,0 +1,11 @@
+using Alrenix.Framework.Events.EventArgs;
+using Alrenix.Framework.Events;
+using UnityEngine;
+
+namespace Alrenix.Module.IAP
+{
+	public class ProductPurchaseTypeEvent
+	{
+		public const string onProductPurchased = "OnProductPurchased";
+	}
+}

@@ -1,0 +1,21 @@
+using Alrenix.Framework.Events.EventArgs;
+using Alrenix.Framework.Language;
+using Alrenix.Framework.Stats;
+using Alrenix.Framework.Utility;
+using Alrenix.Module.Data;
+using Alrenix.Module.MapScreens.Scroller;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Alrenix.Module.Character {
+	public class CharacterWidget : MonoBehaviour {
+		public Text CurrencyValue;
+		
+
+		private void OnEnable() {
+			int currentCurrency = StatManager.Instance.GetStatFromName("TotalCurrency").value.GetValue<int>();
+			int price = CharacterManager.Instance.CharacterBuyCost;
+			CurrencyValue.text = (Mathf.Max(price - currentCurrency, 0)).ToString();
+		}
+	}
+}
