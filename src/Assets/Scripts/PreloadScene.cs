@@ -17,7 +17,7 @@ public class PreloadScene : MonoBehaviour {
     {
         if (EnableTelbetor && Ads._.adsEnabled)
         {
-            TelbetorPromo.RequestTelbetorPromo();
+            KetchappPromo.RequestKetchappPromo();
         }
         StartCoroutine(LoadNextScene());
     }
@@ -32,7 +32,7 @@ public class PreloadScene : MonoBehaviour {
             yield return Wait0_1s;
             wait += 0.1f;
         }
-        while (!Ads._.didShowTelbetor && wait < maximumLoadTime && Ads._.adsEnabled)
+        while (!Ads._.didShowKetchapp && wait < maximumLoadTime && Ads._.adsEnabled)
         {
             yield return Wait0_1s;
             wait += 0.1f;

@@ -34,7 +34,7 @@ public class SettingsMenu : MonoBehaviour {
     void OnEnable()
     {
         IsActive = true;
-        TelbetorPromo.RemoveTelbetorSquare();
+        KetchappPromo.RemoveKetchappSquare();
         foreach (var item in GetComponentsInChildren<DOTweenAnimation>())
         {
             if(item.id != "buttonPress")

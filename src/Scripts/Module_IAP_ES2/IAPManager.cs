@@ -1,5 +1,4 @@
 using Alrenix.Framework.Events;
-using Alrenix.Framework.Events.EventArgs;
 using Alrenix.Framework.Utility;
 using UnityEngine;
 using VoxelBusters.NativePlugins;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Alrenix.Framework.Events;
-using Alrenix.Framework.Events.EventArgs;
 using VoxelBusters.NativePlugins;
 
 namespace Alrenix.Module.IAP

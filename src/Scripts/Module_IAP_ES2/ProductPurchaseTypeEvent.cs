@@ -1,4 +1,3 @@
-using Alrenix.Framework.Events.EventArgs;
 using Alrenix.Framework.Events;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
-using Alrenix.Framework.Core;
 using UnityEngine;
 using UnityEngine.UI;
-using Alrenix.Framework.Extensions;
-using Alrenix.Framework.Tools;
 using Alrenix.Framework.Utility;
 
 namespace Alrenix.Framework

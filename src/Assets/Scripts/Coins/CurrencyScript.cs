@@ -1,5 +1,4 @@
 using UnityEngine;
-using Alrenix.Module.Stats;
 using Alrenix.Framework;
 using Alrenix.Framework.Utility;
 using Alrenix.Framework.Stats;
@@ -19,7 +18,7 @@ public class CurrencyScript : Pickup
         AudioController._.CurrencyPickup();     
 
 		StatValue stat = StatManager.Instance.GetStatValue("TotalCurrency");
-		if (stat.type == StatValue.ValueType.NULL)
+		if (stat.type == StatValue.StatValueType.Undefined)
 			stat.SetValue(0);	
 		
 		int newCurrency = stat.GetValue<int>() + 1;

@@ -16,7 +16,7 @@ public class UICurrencyIngame : MonoBehaviour {
         currencyText = GetComponent<Text>();
         numbersUpdate = GetComponent<NumbersUpdate>();
         value = Singleton<StatManager>.Instance.GetStatValue("TotalCurrency");
-        if (value.type == StatValue.Type.Null)
+        if (value.type == StatValue.StatValueType.Undefined)
         {
             value.SetValue(0);
         }
@@ -27,7 +27,7 @@ public class UICurrencyIngame : MonoBehaviour {
     void UpdateText(object sender, GameEventArgs args)
     {
         value = Singleton<StatManager>.Instance.GetStatValue("TotalCurrency");
-        if (value.type == StatValue.Type.Null)
+        if (value.type == StatValue.StatValueType.Undefined)
         {
             value.SetValue(0);
         }

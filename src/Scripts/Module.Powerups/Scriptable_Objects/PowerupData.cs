@@ -2,7 +2,6 @@ using Object = System.Object;
 using System.Reflection;
 using UnityEngine;
 using Alrenix.Framework.Events;
-using Alrenix.Framework.Localisation;
 using Alrenix.Framework.Stats;
 using Alrenix.Framework.Utility;
 

@@ -339,7 +339,7 @@ namespace Alrenix.Framework.Stats
         #endregion
 
         [SerializeField] private int statEventIndex = 0;
-		[SerializeField] [Event] private string statEvent;
+		[SerializeField] [ModuleEvent] private string statEvent;
 
 		// Use different labels 
 		[SerializeField] private string statName;

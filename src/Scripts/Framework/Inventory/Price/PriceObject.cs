@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Alrenix.Framework.Utility.SaveSystem;
 
 namespace Alrenix.Framework.Inventory.Price
 {

@@ -22,7 +22,7 @@ namespace Alrenix.Framework.Progress
 		{
 			var statValue = Singleton<StatManager>.Instance.GetStatValue(StatName);
 
-            if(statValue.type == StatValue.DataType.OBJECT)
+            if(statValue.type == StatValue.StatValueType.Undefined)
             {
                 statValue.SetValue(0);
             }

@@ -4,17 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using Alrenix.Framework.Utility;
-using Framework.Identity;
-using Alrenix.Module.Data;
-using Alrenix.Module.Achievements;
-using Alrenix.Framework.Language;
-using Alrenix.Framework.Identity;
-using Alrenix.Module.Save;
-using Alrenix.Framework.Events.EventArgs;
-using Alrenix.Framework.Video;
-using Alrenix.Framework.Stats.Events.EventArguments;
 using Alrenix.Framework.Events;
-using Alrenix.Framework.Events.DefaultEvents.EventArguments;
 using Alrenix.Framework.Stats;
 
 namespace Alrenix.Module.Character {

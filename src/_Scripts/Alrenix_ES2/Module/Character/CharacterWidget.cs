@@ -1,9 +1,5 @@
-using Alrenix.Framework.Events.EventArgs;
-using Alrenix.Framework.Language;
 using Alrenix.Framework.Stats;
 using Alrenix.Framework.Utility;
-using Alrenix.Module.Data;
-using Alrenix.Module.MapScreens.Scroller;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -173,7 +173,7 @@ namespace Alrenix.Module.Challenge
             {
                 if (!targetReached)
                 {
-                    GameEventManager.Instance.Notify(ChallengeEvents.onInGameChallengeCompleteEvent);
+                    GameEventManager.Instance.Notify(ChallengeEvents.onInGameChallengeCompleteEvent, new GameEventArgs());
                 }
 
                 targetReached = true;
