@@ -256,7 +256,7 @@ namespace Alrenix.Framework.Stats
 				{
 					if(value > values[i])
 					{
-						values[i].SetValue<float>(value.GetValue<float>());
+						values[i] = value.GetValue<float>();
 						break;
 					}
 				}

@@ -21,4 +21,11 @@ namespace Alrenix.Framework.Inventory.Price
             return 0;
         }
     }
+
+    [System.Serializable]
+    public class PriceObject
+    {
+        public string id;
+        public int price;
+    }
 }

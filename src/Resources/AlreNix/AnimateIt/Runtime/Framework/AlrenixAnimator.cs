@@ -547,5 +547,14 @@ namespace Alrenix.Framework {
 					wrapper.OnFinished ();
         }
 	}
+
+	/// <summary>
+	/// The length of the animation with all its loops (one when it loops forever), its start delay added when withDelay.
+	/// </summary>
+	public float TotalDuration(bool withDelay) {
+		int plays = animationWrapper.amountOfLoops > 1 ? animationWrapper.amountOfLoops : 1;
+		float loopDelays = animationWrapper.loopWithDelay ? animationWrapper.startDelay * (plays - 1) : 0;
+		return animationWrapper.duration * plays + loopDelays + (withDelay ? animationWrapper.startDelay : 0);
+	}
 }
 }

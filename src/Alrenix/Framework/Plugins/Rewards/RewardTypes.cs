@@ -1,0 +1,7 @@
+namespace Alrenix.Framework.Rewards
+{
+    public enum RewardTypes
+    {
+        CURRENCY
+    }
+}

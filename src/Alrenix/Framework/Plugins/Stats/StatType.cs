@@ -1,0 +1,11 @@
+namespace Alrenix.Framework.Stats
+{
+	public enum StatType
+	{
+		Current,
+		Total,
+		Top,
+		Average,
+		AverageTop
+	}
+}

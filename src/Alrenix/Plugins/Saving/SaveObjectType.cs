@@ -1,0 +1,8 @@
+namespace Alrenix.Framework.Saving
+{
+    public enum SaveObjectType
+    {
+        Integer,
+        Boolean
+    }
+}

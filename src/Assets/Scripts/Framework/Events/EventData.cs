@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Alrenix.Framework.Events
+{
+	public class EventData : ScriptableObject
+	{
+	}
+}

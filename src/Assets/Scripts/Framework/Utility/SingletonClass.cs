@@ -1,0 +1,24 @@
+namespace Alrenix.Framework.Utility
+{
+	public class SingletonClass<T> where T : class, new()
+	{
+		private static T _instance;
+
+		public static T Instance
+		{
+			get
+			{
+				if ( _instance == null ) {
+					_instance = new T();
+				}
+
+				return _instance;
+			}
+		}
+
+		public static bool InstanceExists()
+		{
+			return _instance != null;
+		}
+	}
+}

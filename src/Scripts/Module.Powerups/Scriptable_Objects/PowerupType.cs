@@ -1,0 +1,8 @@
+namespace Alrenix.Module.Powerup
+{
+public enum PowerupType
+{
+    Pickup,
+    Spawn_Frequency
+}
+}
