@@ -537,6 +537,7 @@ namespace Alrenix.Framework {
             } else {
                 DoLoop(wrapper.loopWithDelay, !isBackwards, wrapper);
             }
+            return;
         }
 
         if (wrapper.FinishAnimations.Length > 0) {

@@ -50,6 +50,7 @@ namespace Alrenix.Module.Challenge
         public ChallengeModel(ChallengeData challengeData, int index, int challengeNumber, int iteration, int progressValue, int dynamicValue)
         {
             this.challengeData = challengeData;
+            this.dynamicValue = dynamicValue;
 
             challengeIndex = index;
 
