@@ -19,8 +19,15 @@ namespace VoxelBusters.NativePlugins
 		public string Name = "Player";
 		public bool IsAuthenticated;
 
+		// Like the real service, the answer comes on a later frame.
 		public void Authenticate(Action<bool, string> completion)
 		{
+			MovementEffects.Timing.RunCoroutine(Answer(completion));
+		}
+
+		IEnumerator<float> Answer(Action<bool, string> completion)
+		{
+			yield return 0f;
 			IsAuthenticated = true;
 			completion?.Invoke(true, null);
 		}

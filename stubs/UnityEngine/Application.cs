@@ -26,6 +26,7 @@ namespace UnityEngine
 		{
 			Console.WriteLine("[quit]");
 			Console.Out.Flush();
+			Host.Shutdown();
 			Host.QuitHandler();
 		}
 	}

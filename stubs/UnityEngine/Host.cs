@@ -54,6 +54,13 @@ namespace UnityEngine
 			SceneManager.Process();
 		}
 
+		// The player quits: every live object is destroyed (OnDisable, OnDestroy), as Unity does on quit.
+		public static void Shutdown()
+		{
+			foreach (var g in GameObject.live.ToArray())
+				if (!g.destroyed && g.transform.parentT is null) Object.DestroyImmediate(g);
+		}
+
 		// For tests: destroys every object (DontDestroyOnLoad ones too), forgets every registration, resets the services.
 		public static void Reset()
 		{
