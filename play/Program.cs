@@ -121,8 +121,10 @@ namespace FloorIsLava.Play
 			foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
 				if (!string.IsNullOrEmpty(text.text))
 					Console.WriteLine(text.gameObject.name + ": " + text.text.Replace("\n", " / "));
+			foreach (Toggle toggle in UnityEngine.Object.FindObjectsOfType<Toggle>())
+				Console.WriteLine(toggle.gameObject.name + ": " + (toggle.isOn ? "on" : "off"));
 			string floor = LavaFloorController._ ? LavaFloorController._.CurrentState + ", fog " + LavaFloorController._.fogScript.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "-";
-			string player = PlayerController._ ? PlayerController._.transform.position.ToString() : "-";
+			string player = PlayerController._ ? PlayerController._.name + " at " + PlayerController._.transform.position : "-";
 			bool running = ScoreController._ && ScoreController._.isInGame;
 			Console.WriteLine("floor: " + floor + " | player: " + player + " | run: " + (running ? "on" : "off"));
 		}

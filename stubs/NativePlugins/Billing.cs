@@ -85,7 +85,7 @@ namespace VoxelBusters.NativePlugins
 		public void BuyProduct(BillingProduct product)
 		{
 			Session.Check();
-			Console.WriteLine("[billing] buy " + product.ProductIdentifier);
+			Console.WriteLine("[billing] buy " + product.ProductIdentifier + (TestAnswersPaid ? ": paid" : ": not paid"));
 			BillingTransaction transaction = new BillingTransaction { ProductIdentifier = product.ProductIdentifier };
 			if (TestAnswersPaid)
 			{
@@ -106,6 +106,7 @@ namespace VoxelBusters.NativePlugins
 		public void RestorePurchases()
 		{
 			Session.Check();
+			Console.WriteLine("[billing] restore: " + (paidProducts.Count == 0 ? "nothing to restore" : string.Join(", ", paidProducts)));
 			restoreFinished?.Invoke(paidProducts.Select(id => new BillingTransaction
 			{
 				ProductIdentifier = id,
