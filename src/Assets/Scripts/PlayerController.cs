@@ -195,12 +195,12 @@ public class PlayerController : MonoBehaviour
 		else if (score.runCounter % interstitialEveryRuns == 0)
 			Ads._.PlayInterstitialAd();
 
-		score.ResetObjects();
 		Invoke("ReloadGame", endRunDelay);
 	}
 
 	void ReloadGame()
 	{
+		ScoreController._.ResetObjects();
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}
 

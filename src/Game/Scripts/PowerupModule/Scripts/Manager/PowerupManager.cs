@@ -171,6 +171,7 @@ namespace Alrenix.Module.Powerup
 
 		public void StartGame (object sender, GameEventArgs args)
 		{
+			powerupActive = false;
 			countTilNextSpawn = GetNextInterval ();
 		}
 
@@ -196,8 +197,6 @@ namespace Alrenix.Module.Powerup
 
 		void SpawnPowerup ()
 		{
-			powerupActive = true;
-
 			List<PowerupData> powerupsToSpawn = new List<PowerupData> ();
 			Dictionary<PowerupData, int> powerupIndexes = new Dictionary<PowerupData, int> ();
 			for (int i = 0; i < powerupSettings.GetPowerupsAmount (); i++) {
@@ -210,6 +209,7 @@ namespace Alrenix.Module.Powerup
 			}
 
 			if (powerupsToSpawn.Count > 0) {
+				powerupActive = true;
 				PowerupData p = powerupsToSpawn [Random.Range (0, powerupsToSpawn.Count)];
 				GameObject prefab = GameObject.Instantiate (p.PickupPrefab);
 				Powerup powerup = prefab.GetComponent<Powerup> ();
