@@ -254,7 +254,7 @@ namespace Alrenix.Framework.Stats
 			{
 				for(int i = 0; i < k_topCount; i++)
 				{
-					if(value > values[i])
+					if(value > values[i] && !values.Exists(v => values[i] > v))
 					{
 						values[i] = value.GetValue<float>();
 						break;
