@@ -13,8 +13,8 @@ public class PlayerController : MonoBehaviour
 	public int startHearts = 0;
 	public float jumpTime = 0.4f;
 	public float jumpHeight = 1f;
-	[Tooltip ("Widest gap between two platforms a jump clears.")]
-	public float jumpReach = 1.5f;
+	[Tooltip ("Farthest a jump reaches, from where the player stands to the next platform's near edge.")]
+	public float jumpReach = 3f;
 	public float cameraFollowSpeed = 5f;
 	public int rateMeEveryRuns = 10;
 	public int interstitialEveryRuns = 3;
@@ -122,7 +122,7 @@ public class PlayerController : MonoBehaviour
 			AudioController._.Jump();
 			BoxCollider next = NextPlatform(edge);
 			float gap = End(next, -1).z - edge;
-			if (onFloor || gap <= jumpReach)
+			if (onFloor || gap + edge - player.position.z <= jumpReach)
 			{
 				JumpTo(next);
 			}
