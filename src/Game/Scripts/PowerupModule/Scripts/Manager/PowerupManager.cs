@@ -27,6 +27,7 @@ namespace Alrenix.Module.Powerup
 
 		public void StartIfNeeded ()
 		{
+			powerupActive = false;
 			if (!started) {
 				StartGame (null, null);
 				started = true;
@@ -171,7 +172,6 @@ namespace Alrenix.Module.Powerup
 
 		public void StartGame (object sender, GameEventArgs args)
 		{
-			powerupActive = false;
 			countTilNextSpawn = GetNextInterval ();
 		}
 
