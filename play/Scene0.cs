@@ -1,4 +1,5 @@
 using Alrenix.Framework;
+using Alrenix.Framework.Events;
 using Alrenix.Framework.Progress;
 using Alrenix.Framework.Stats;
 using Alrenix.Module.Challenge;
@@ -75,6 +76,10 @@ namespace FloorIsLava.Play
 			moveIn.animationWrapper.amountOfLoops = 2;
 			moveIn.animationWrapper.loopType = LoopType.Yoyo;
 			Make.Add<ChallengeDebugView>("ChallengeDebugView", t);
+
+			// The skip button asks to skip the current challenge; the controller hides it after a skip.
+			Button skip = Make.Button("SkipChallenge", t, null);
+			skip.onClick.AddListener(() => GameEventManager.Instance.Notify("OnHandleSkipEvent", new GameEventArgs(skip.gameObject)));
 
 			endGame.endScreenBG = Make.Add<Image>("ChallengeEndScreenBG", t).gameObject;
 			endGame.endScreenBG.SetActive(false);
