@@ -79,7 +79,7 @@ namespace FloorIsLava.Play
 
 			// The skip button asks to skip the current challenge; the controller hides it after a skip.
 			Button skip = Make.Button("SkipChallenge", t, null);
-			skip.onClick.AddListener(() => GameEventManager.Instance.Notify("OnHandleSkipEvent", new GameEventArgs(skip.gameObject)));
+			skip.onClick.AddListener(() => GameEventManager.Instance.Notify(ChallengeEvents.onHandleSkipEvent, new GameEventArgs(skip.gameObject)));
 
 			endGame.endScreenBG = Make.Add<Image>("ChallengeEndScreenBG", t).gameObject;
 			endGame.endScreenBG.SetActive(false);

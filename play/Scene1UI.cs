@@ -213,7 +213,7 @@ namespace FloorIsLava.Play
 			AlrenixAnimator press = panel.buyButton.gameObject.AddComponent<AlrenixAnimator>();
 			press.animationWrapper = new AlrenixAnimationWrapper { objectToLerp = panel.buyButton.gameObject, animationType = AnimationType.Scale,
 				scale = Vector3.one * 1.1f, duration = 0.1f, amountOfLoops = 2, loopType = LoopType.Yoyo };
-			panel.buyButton.gameObject.AddComponent<LoadAnimationRuntimeEventTrigger>();
+			panel.buyButton.gameObject.AddComponent<LoadAnimationRuntimeEventTrigger>().buttonAnimation = press;
 			panel.buyButtonText = B.Text("Price", panel.buyButton.transform);
 			panel.buyButtonCheckmark = Hidden("Maxed", t, "✓");
 			PopIn(panel.buyButtonCheckmark);

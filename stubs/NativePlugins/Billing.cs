@@ -41,50 +41,42 @@ namespace VoxelBusters.NativePlugins
 
 	public class Billing
 	{
-		static Action<BillingProduct[], string> productsRequested;
-		static Action<BillingTransaction> purchaseFinished;
-		static Action<BillingTransaction[], string> restoreFinished;
-
-		public static event Action<BillingProduct[], string> DidFinishRequestForBillingProductsEvent
-		{
-			add { Session.Check(); productsRequested += value; }
-			remove { productsRequested -= value; }
-		}
-
-		public static event Action<BillingTransaction> DidFinishProductPurchaseEvent
-		{
-			add { Session.Check(); purchaseFinished += value; }
-			remove { purchaseFinished -= value; }
-		}
-
-		public static event Action<BillingTransaction[], string> DidFinishRestoringPurchasesEvent
-		{
-			add { Session.Check(); restoreFinished += value; }
-			remove { restoreFinished -= value; }
-		}
+		public static event Action<BillingProduct[], string> DidFinishRequestForBillingProductsEvent;
+		public static event Action<BillingTransaction> DidFinishProductPurchaseEvent;
+		public static event Action<BillingTransaction[], string> DidFinishRestoringPurchasesEvent;
 
 		internal static void ClearHandlers()
 		{
-			productsRequested = null;
-			purchaseFinished = null;
-			restoreFinished = null;
+			DidFinishRequestForBillingProductsEvent = null;
+			DidFinishProductPurchaseEvent = null;
+			DidFinishRestoringPurchasesEvent = null;
 		}
 
 		// Test switch: when set, purchases are paid, verified and remembered (for RestorePurchases and
 		// IsProductPurchased). Nothing in the game or play/ sets it.
 		public static bool TestAnswersPaid;
 
-		static readonly List<string> paidProducts = new List<string>();
+		// What was paid, per player: the save folder stands for the device and its store account.
+		static readonly Dictionary<string, List<string>> paid = new Dictionary<string, List<string>>();
+
+		static List<string> paidProducts
+		{
+			get
+			{
+				string player = UnityEngine.Application.persistentDataPath;
+				if (!paid.ContainsKey(player))
+					paid[player] = new List<string>();
+				return paid[player];
+			}
+		}
 
 		public void RequestForBillingProducts(BillingProduct[] products)
 		{
-			Session.Check();
-			productsRequested?.Invoke(products, null);
+			DidFinishRequestForBillingProductsEvent?.Invoke(products, null);
 		}
 
 		public void BuyProduct(BillingProduct product)
 		{
-			Session.Check();
 			Console.WriteLine("[billing] buy " + product.ProductIdentifier + (TestAnswersPaid ? ": paid" : ": not paid"));
 			BillingTransaction transaction = new BillingTransaction { ProductIdentifier = product.ProductIdentifier };
 			if (TestAnswersPaid)
@@ -100,14 +92,13 @@ namespace VoxelBusters.NativePlugins
 				transaction.VerificationState = eBillingTransactionVerificationState.Failed;
 				transaction.Error = "The purchase was not paid.";
 			}
-			purchaseFinished?.Invoke(transaction);
+			DidFinishProductPurchaseEvent?.Invoke(transaction);
 		}
 
 		public void RestorePurchases()
 		{
-			Session.Check();
 			Console.WriteLine("[billing] restore: " + (paidProducts.Count == 0 ? "nothing to restore" : string.Join(", ", paidProducts)));
-			restoreFinished?.Invoke(paidProducts.Select(id => new BillingTransaction
+			DidFinishRestoringPurchasesEvent?.Invoke(paidProducts.Select(id => new BillingTransaction
 			{
 				ProductIdentifier = id,
 				TransactionState = eBillingTransactionState.Restored,

@@ -25,7 +25,6 @@ public static class NPBinding
 
 		public static void ShowAlertDialogWithMultipleButtons(string title, string message, string[] buttons, AlertDialogCompletion completion)
 		{
-			Session.Check();
 			Console.WriteLine("[alert] " + title + " | " + message + " | " + string.Join(", ", buttons));
 			alerts.Add((buttons, completion));
 		}
@@ -39,7 +38,6 @@ public static class NPBinding
 		// label; false when no alert is open or it has no such button.
 		public static bool AnswerAlert(string label)
 		{
-			Session.Check();
 			if (alerts.Count == 0 || Array.IndexOf(alerts[alerts.Count - 1].buttons, label) < 0)
 				return false;
 			AlertDialogCompletion completion = alerts[alerts.Count - 1].completion;

@@ -31,8 +31,6 @@ namespace UnityEngine.Audio
 {
 	public class AudioMixerGroup : Object
 	{
-		[SerializeField] internal AudioMixer m_Mixer;
-		public AudioMixer audioMixer => m_Mixer;
 	}
 
 	public class AudioMixer : Object
@@ -45,7 +43,7 @@ namespace UnityEngine.Audio
 		public AudioMixer(params string[] groupNames)
 		{
 			foreach (string n in groupNames)
-				m_Groups.Add(new AudioMixerGroup { name = n, m_Mixer = this });
+				m_Groups.Add(new AudioMixerGroup { name = n });
 		}
 
 		public AudioMixerGroup[] FindMatchingGroups(string subPath) => m_Groups.Where(g => g.name.Contains(subPath)).ToArray();

@@ -22,6 +22,8 @@ namespace UnityEngine
 			Input.Clear();
 			PlayerPrefs.Reload();
 			Random.InitState(0);
+			VoxelBusters.NativePlugins.Billing.ClearHandlers();
+			NPBinding.UI.CloseAll();
 		}
 	}
 }

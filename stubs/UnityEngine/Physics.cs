@@ -82,7 +82,7 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
 
-		public static int NameToLayer(string layerName) => layers.TryGetValue(layerName, out int l) ? l : -1;
+		static int NameToLayer(string layerName) => layers.TryGetValue(layerName, out int l) ? l : -1;
 		public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
 	}
 

@@ -34,7 +34,6 @@ namespace UnityEngine
 			m_Colors.AddRange(source.m_Colors);
 		}
 
-		public Shader shader { get => m_Shader; set => m_Shader = value; }
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
 		// Colours never set read as white for the main colour, else as clear.
@@ -140,8 +139,6 @@ namespace UnityEngine
 		[SerializeField] Material[] m_Materials = new Material[1];
 		// Materials this renderer made its own (not serialized: a copy makes its own on first use, as in Unity).
 		readonly List<Material> m_Own = new List<Material>();
-
-		public Material sharedMaterial { get => m_Materials[0]; set => m_Materials[0] = value; }
 
 		public Material material
 		{

@@ -22,7 +22,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
@@ -57,7 +56,7 @@ namespace UnityEngine.SceneManagement
 			foreach (var g in GameObject.live.ToArray())
 				if (g.transform.parentT is null && !g.dontDestroy && !g.isAsset) Object.DestroyImmediate(g);
 			var (name, build) = scenes[op.scene];
-			active = new Scene { name = name, buildIndex = op.scene };
+			active = new Scene { name = name };
 			build();
 			sceneLoaded?.Invoke(active, LoadSceneMode.Single);
 			Object.FlushDestroys();

@@ -27,7 +27,6 @@ namespace UnityEngine
 			set => m_LocalRotation = value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0 ? Quaternion.identity : value;
 		}
 
-		public Quaternion localRotation { get => rotation; set => rotation = value; }
 		public Vector3 eulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }

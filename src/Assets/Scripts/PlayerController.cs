@@ -121,14 +121,14 @@ public class PlayerController : MonoBehaviour
 		{
 			AudioController._.Jump();
 			BoxCollider next = NextPlatform(edge);
-			float gap = End(next, -1).z - edge;
-			if (onFloor || gap + edge - player.position.z <= jumpReach)
+			float near = End(next, -1).z;
+			if (onFloor || near - player.position.z <= jumpReach)
 			{
 				JumpTo(next);
 			}
 			else
 			{
-				float z = edge + gap / 2f;
+				float z = (edge + near) / 2f;
 				Jump(new Vector3(player.position.x, FloorHeight(z), z), z, true);
 			}
 		}

@@ -33,7 +33,7 @@ namespace Alrenix.Framework.Utility
 				_instance = (T)this;
 				AwakeSingleton();
 			} else {
-				Destroy( gameObject );
+				Destroy( this );
 			}
 		}
 

@@ -5,23 +5,19 @@ namespace Alrenix.Framework
 {
 public class LoadAnimationRuntimeEventTrigger : MonoBehaviour
 {
-	// Played when the button on this object is pressed; found on this object when not set
+	// Played when the button on this object is pressed
 	public AlrenixAnimation buttonAnimation;
 
 	bool isEnabled = true;
 
 	void Start ()
 	{
-		if (buttonAnimation == null) {
-			buttonAnimation = GetComponent<AlrenixAnimation> ();
-		}
-
 		GetComponent<Button> ().onClick.AddListener (Play);
 	}
 
 	void Play ()
 	{
-		if (isEnabled && buttonAnimation != null) {
+		if (isEnabled) {
 			buttonAnimation.DoAnimate ();
 		}
 	}
