@@ -51,7 +51,7 @@ namespace FloorIsLava.Tests
 			Assert.Contains("[url] https://www.facebook.com/", game.Run("click Like", "wait 0.5"));
 			Assert.Contains("[url] https://twitter.com/", game.Run("click Follow", "wait 1.1"));
 			Assert.Contains("[billing] buy com.example.floorislava.removeads: not paid", game.Run("click SettingsRemoveAds"));
-			Assert.Contains("[billing] restore", game.Run("click Restore"));
+			Assert.Contains("[billing] restore: nothing to restore", game.Run("click Restore"));
 			game.Run("key Escape", "wait 1");
 			Assert.Null(game.Text("Sound"));
 
