@@ -216,7 +216,7 @@ public class WorldCreator : MonoBehaviour
 
 
         currentRange--;
-        if (currentRange == 0)
+        if (currentRange <= 0)
         {
             if (currentState == levelState.Floor)
             {
@@ -303,6 +303,7 @@ public class WorldCreator : MonoBehaviour
             if(landingPlatformCounter == 0)
             {
                 landingPlatformCounter = -1;
+                Destroy(objectToSpawn);
                 objectToSpawn = Instantiate<GameObject>(boosterLandingPlatform);
                 objectDistance = defaultObjectDistance;
             }
@@ -418,12 +419,13 @@ public class WorldCreator : MonoBehaviour
         if( (objectToSpawn.transform.eulerAngles.y > 45 && objectToSpawn.transform.eulerAngles.y < 135) || (objectToSpawn.transform.eulerAngles.y < -45 && objectToSpawn.transform.eulerAngles.y > -135) || (objectToSpawn.transform.eulerAngles.y > 225 && objectToSpawn.transform.eulerAngles.y < 315))
         {
             distToEdgeFromPivot = boxCollider.size.x / 2 + boxCollider.center.x;
+            distToEdgeOfBC = boxCollider.center.z / 2;
         }
         else
         {
             distToEdgeFromPivot = boxCollider.size.z / 2 + boxCollider.center.z;
+            distToEdgeOfBC = boxCollider.center.x / 2;
         }
-        distToEdgeOfBC = boxCollider.center.z / 2;
         objectToSpawn.transform.position = endOfPrevPlat - Vector3.up * distanceToGround - Vector3.right * distToEdgeOfBC + Vector3.forward * (distToEdgeFromPivot + objectDistance);
 
         currentObject = objectToSpawn;

@@ -1,5 +1,6 @@
 // Stand-in for Voxel Busters Native Plugins' game services (VoxelBusters.NativePlugins): plain and local; one
 // local player, each leaderboard keeps that player's best score; reports and views print "[leaderboard] ...".
+// Like the real service, loading scores and showing a leaderboard fail with an error while no one is signed in.
 using System;
 using System.Collections.Generic;
 
@@ -41,6 +42,11 @@ namespace VoxelBusters.NativePlugins
 
 		public void LoadTopScores(Action<Score[], Score, string> completion)
 		{
+			if (!NPBinding.GameServices.LocalUser.IsAuthenticated)
+			{
+				completion?.Invoke(null, null, "not signed in");
+				return;
+			}
 			Score[] scores = NPBinding.GameServices.ScoresOf(GlobalIdentifier);
 			completion?.Invoke(scores, scores.Length > 0 ? scores[0] : null, null);
 		}
@@ -66,6 +72,12 @@ namespace VoxelBusters.NativePlugins
 
 		public void ShowLeaderboardUIWithGlobalID(string globalId, eLeaderboardTimeScope timeScope, Action<string> completion)
 		{
+			if (!LocalUser.IsAuthenticated)
+			{
+				Console.WriteLine("[leaderboard] " + globalId + ": not signed in");
+				completion?.Invoke("not signed in");
+				return;
+			}
 			Score[] scores = ScoresOf(globalId);
 			Console.WriteLine("[leaderboard] " + globalId + ": " + (scores.Length == 0 ? "no scores" : string.Join(", ", Array.ConvertAll(scores, s => s.Rank + ". " + s.User + " " + s.Value))));
 			completion?.Invoke(null);

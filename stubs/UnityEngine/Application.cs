@@ -4,9 +4,14 @@ using System.IO;
 
 namespace UnityEngine
 {
+	public enum RuntimePlatform { Android, IPhonePlayer }
+
 	public static class Application
 	{
 		internal static string dataPathOverride;
+
+		// The stand-in's device is an Android phone.
+		public static RuntimePlatform platform => RuntimePlatform.Android;
 
 		// Host.SetPersistentDataPath, else env FLOORISLAVA_SAVE_DIR, else ./saves; created when missing.
 		public static string persistentDataPath

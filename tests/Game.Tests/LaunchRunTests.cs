@@ -43,6 +43,13 @@ namespace FloorIsLava.Tests
 			Assert.True(game.TapUntil(() => game.Text("floor").StartsWith("Floor")));
 			Assert.True(game.Number("Score") > 0);
 
+			// A floor stretch drawn zero platforms long still gives way to lava.
+			WorldCreator._.floorRangeMin = WorldCreator._.floorRangeMax = 0;
+			int switches = WorldCreator._.stateSwitchTriggerPositions.Count;
+			for (int i = 0; i < 30; i++)
+				game.Run("key Space");
+			Assert.True(WorldCreator._.stateSwitchTriggerPositions.Count >= switches + 4);
+
 			// No heart: the floor in lava kills and the run ends.
 			game.Die();
 			int score = ScoreController._.score;

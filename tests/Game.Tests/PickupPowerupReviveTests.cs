@@ -1,3 +1,4 @@
+using System.Linq;
 using Alrenix.Framework.Events;
 using Alrenix.Framework.Stats;
 using Alrenix.Module.Powerup;
@@ -69,6 +70,7 @@ namespace FloorIsLava.Tests
 			Assert.Contains(Object.FindObjectsOfType<BoxCollider>(), b => b.name.StartsWith("BoosterLandingPlatform") && JobSteps.Span(b).near <= at && at <= JobSteps.Span(b).far);
 			Assert.True(at > from + 10);
 			Assert.False(JobSteps.OnFloor);
+			Assert.Equal(WorldCreator._.totalActivePlatforms, Object.FindObjectsOfType<BoxCollider>().Count(b => b.name.Contains("Platform")));
 		}
 
 		[Fact]

@@ -1,4 +1,6 @@
 using Alrenix.Module.IAP;
+using Alrenix.Module.Leaderboard;
+using VoxelBusters.NativePlugins;
 using Xunit;
 
 namespace FloorIsLava.Tests
@@ -44,11 +46,21 @@ namespace FloorIsLava.Tests
 			game.ShortRun();
 			Assert.Contains("[ad] interstitial", game.ShortRun());
 			Assert.Contains("[ad] rewarded", game.Run("click Characters", "wait 1", "click CharacterVideo"));
+			// No answer within 3 s pays by the timer; the answer that comes later pays nothing more.
+			int coins = JobSteps.Coins;
+			game.Run("wait 4", "click CharacterVideo", "ad watched");
+			Assert.Null(game.Text("CharacterVideoClaim"));
+			Assert.Equal(coins + 25, JobSteps.Coins);
 
 			VoxelBusters.NativePlugins.Billing.TestAnswersPaid = true;
 			Assert.Contains("[ad] banner hidden", game.Run("click CloseCharacters", "wait 1", "click RemoveAds"));
 			Assert.DoesNotContain("[ad]", game.ShortRun() + game.ShortRun() + game.ShortRun() + game.Restart() + game.Run("wait 20"));
 			Assert.False(Ads._.adsEnabled);
+
+			// A rewarded video still pays without ads.
+			coins = JobSteps.Coins;
+			game.Run("click Characters", "wait 1", "click CharacterVideo", "ad watched", "click CharacterVideo");
+			Assert.Equal(coins + 25, JobSteps.Coins);
 		}
 
 		[Fact]
@@ -81,6 +93,16 @@ namespace FloorIsLava.Tests
 			Assert.Contains("[leaderboard] Highscore " + ScoreController._.score, printed);
 			Assert.Contains("[leaderboard] Highscore 0", game.Run("wait 1.5") + game.ShortRun());
 			Assert.Contains("[leaderboard] Highscore: 1.", game.Run("click Leaderboard"));
+
+			// Signed out: a failed load keeps the scores; the button shows the leaderboard once its sign-in is done.
+			Leaderboards.Instance.LoadScore();
+			Score[] scores = Leaderboards.Instance.leaderboards[0].scores;
+			NPBinding.GameServices.LocalUser.IsAuthenticated = false;
+			Leaderboards.Instance.LoadScore();
+			Assert.Same(scores, Leaderboards.Instance.leaderboards[0].scores);
+			string shown = game.Run("click Leaderboard");
+			Assert.DoesNotContain("not signed in", shown);
+			Assert.Contains("[leaderboard] Highscore: 1.", shown);
 		}
 	}
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 namespace FloorIsLava.Tests
@@ -48,6 +50,9 @@ namespace FloorIsLava.Tests
 			Assert.True(AudioController._.sfxSource1.mute);
 			Assert.True(AudioController._.musicSource.mute);
 			Assert.Contains("[store] com.example.game", game.Run("click Rate"));
+			Assert.Contains("[url] https://www.facebook.com/", game.Run("click Like", "wait 0.5"));
+			// Back from another app earlier, a like without the app installed still opens the page on the web.
+			typeof(SettingsMenu).GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Object.FindObjectOfType<SettingsMenu>(), null);
 			Assert.Contains("[url] https://www.facebook.com/", game.Run("click Like", "wait 0.5"));
 			Assert.Contains("[url] https://twitter.com/", game.Run("click Follow", "wait 1.1"));
 			Assert.Contains("[billing] buy com.example.floorislava.removeads: not paid", game.Run("click SettingsRemoveAds"));

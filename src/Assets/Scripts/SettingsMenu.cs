@@ -110,7 +110,8 @@ public class SettingsMenu : MonoBehaviour {
 
     IEnumerator OpenFacebookPage()
     {
-        Application.OpenURL(facebookPageAndroid);
+        leftApp = false;
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? facebookPageIOS : facebookPageAndroid);
         yield return new WaitForSeconds(0.3f);
         if (leftApp)
         {
@@ -124,6 +125,7 @@ public class SettingsMenu : MonoBehaviour {
 
     IEnumerator OpenTwitterPage()
     {
+        leftApp = false;
         Application.OpenURL(twitterPage);
         yield return new WaitForSeconds(1f);
         if (leftApp)

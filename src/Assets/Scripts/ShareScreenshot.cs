@@ -80,6 +80,8 @@ public class ShareScreenshot : MonoBehaviour {
         newTex.ReadPixels(new Rect(0, 0, finalTex.width, finalTex.height), 0, 0);
         newTex.Apply();
         RenderTexture.active = null;
+        GetComponent<Camera>().targetTexture = null;
+        Destroy(finalTex);
 
         if (!save)
         {
@@ -89,6 +91,7 @@ public class ShareScreenshot : MonoBehaviour {
         if (save)
         {
             byte[] bytes = newTex.EncodeToPNG();
+            Destroy(newTex);
             System.IO.File.Delete(SaveFolder + "/screenshot.png");
             System.IO.File.WriteAllBytes(SaveFolder + "/screenshot.png", bytes);
 

@@ -72,7 +72,11 @@ namespace Alrenix.Module.Leaderboard
                 }
             }
     
-            ShowLeaderboard();
+            if (NPBinding.GameServices.LocalUser.IsAuthenticated)
+            {
+                pressedLeaderboard = false;
+                ShowLeaderboard();
+            }
         }
 
         void OnAuthenticationCompletion (bool _success, string _error)
@@ -88,6 +92,12 @@ namespace Alrenix.Module.Leaderboard
                     {
                         leaderboards[i].CreateLeaderBoard();
                     }
+                }
+
+                if (pressedLeaderboard)
+                {
+                    pressedLeaderboard = false;
+                    ShowLeaderboard();
                 }
             }
             else

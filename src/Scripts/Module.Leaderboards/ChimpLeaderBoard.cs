@@ -123,11 +123,17 @@ public class ChimpLeaderBoard {
         else
         {
             this.CreateLeaderBoard();
+            this.leaderBoard.LoadTopScores(OnLoadScoreCompletion);
         }
     }
 
     void OnLoadScoreCompletion (Score[] _scores, Score _localUserScore, string _error)
     {
+        if (_scores == null)
+        {
+            Debug.LogWarning("LoadScoreCompletion: Things went wrong : " + _error + " for " + global_ID);
+            return;
+        }
 
         this.scores = _scores;
 

@@ -90,16 +90,15 @@ public class Ads : MonoBehaviour
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		HeyzapAds.Start(this.HeyzapID, HeyzapAds.FLAG_NO_OPTIONS);
 		base.StartCoroutine(this.RewardRoutine());
-		if (!this.adsEnabled)
+		if (this.adsEnabled)
 		{
-			return;
-		}
-		base.StartCoroutine(this.BannerRoutine());
-		base.StartCoroutine(this.InterstitialRoutine());
-		base.StartCoroutine(this.KetchappCheckRoutine());
-		if (this.OpenMediationSuiteOnLaunch)
-		{
-			HeyzapAds.ShowMediationTestSuite();
+			base.StartCoroutine(this.BannerRoutine());
+			base.StartCoroutine(this.InterstitialRoutine());
+			base.StartCoroutine(this.KetchappCheckRoutine());
+			if (this.OpenMediationSuiteOnLaunch)
+			{
+				HeyzapAds.ShowMediationTestSuite();
+			}
 		}
 		HZInterstitialAd.SetDisplayListener(delegate(string adState, string adTag)
 		{
@@ -301,8 +300,9 @@ public class Ads : MonoBehaviour
 		Handheld.StopActivityIndicator();
 		this._isPlayingRewardedAd = false;
 		this.RewardTimer = 0;
-		if (this.OnRewardAction != null)
+		if (this.OnRewardAction != null && !this._didDoReward)
 		{
+			this._didDoReward = true;
 			this.OnRewardAction.Invoke();
 		}
 	}

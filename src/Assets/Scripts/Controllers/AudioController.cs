@@ -301,13 +301,17 @@ public class AudioController : MonoBehaviour
 
 	public void StartRocket()
 	{
+		if (rocketFade != null)
+			StopCoroutine(rocketFade);
 		sfxSource9.volume = 1;
 		PlayClipGroup9(Rocket);
 	}
 
+	Coroutine rocketFade;
+
 	public void StopRocket()
 	{
-		StartCoroutine(stopRocket());
+		rocketFade = StartCoroutine(stopRocket());
 	}
 
 	private IEnumerator stopRocket ()

@@ -89,6 +89,7 @@ public class BalloonPowerup : Powerup
 		PlayerController._.BoosterActive = false;
 		BalloonScript._.StopBalloon();
 		this.powerupActive = false;
+		Alrenix.Framework.Utility.SingletonClass<Alrenix.Framework.Events.GameEventManager>.Instance.Unsubscribe("OnScoreIncrease", this.ScoreAdded);
 	}
 
 	public override void SetPosition (Vector3 position)

@@ -109,6 +109,7 @@ public class BoosterPowerup : Powerup
 		
 		AudioController._.StopRocket();
 		
+		GameEventManager.Instance.Unsubscribe("OnScoreIncrease", ScoreAdded);
 	}
 	
 	 public override void SetPosition(Vector3 position)

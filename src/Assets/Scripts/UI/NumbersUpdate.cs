@@ -11,7 +11,7 @@ namespace Alrenix.Framework.Interface
         int startNumber;
         int shownNumber;
         int targetNumber;
-        float elapsed;
+        float elapsed = float.MaxValue;
 
         public void SetNumber(int number, bool animate)
         {

@@ -23,6 +23,12 @@ namespace Alrenix.Module.Powerup
 
 		}
 
+		void OnDisable ()
+		{
+			GameEventManager.Instance.Unsubscribe ("OnGameStart", StartGame);
+			GameEventManager.Instance.Unsubscribe ("OnGameEnd", UpdateSaveKey);
+		}
+
 		bool started;
 
 		public void StartIfNeeded ()

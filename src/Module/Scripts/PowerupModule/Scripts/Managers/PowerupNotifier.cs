@@ -20,7 +20,7 @@ namespace Alrenix.Module.Powerup
 		{		
 			notifier.SetActive (PowerupManager.Instance.ShowPowerupMenuIndicator ());
 
-			if (notifier.activeInHierarchy) {
+			if (gameObject.activeInHierarchy) {
 				Invoke ("UpdateNotifier", 0.5f);
 			}
 		}
