@@ -9,6 +9,8 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / MathF.PI;
 
 		public static float Abs(float f) => Math.Abs(f);
+		public static float Ceil(float f) => MathF.Ceiling(f);
+		public static float Floor(float f) => MathF.Floor(f);
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;

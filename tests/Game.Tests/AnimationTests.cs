@@ -81,7 +81,9 @@ namespace FloorIsLava.Tests
 			Seconds(0.2f);
 			Assert.Equal(0, started);
 			Assert.Equal(1f, popup.transform.localScale.x);
-			Seconds(1.2f);
+			Seconds(0.2f);
+			Assert.Equal(1, started);
+			Seconds(1f);
 			Assert.Equal(0, finished);
 			Assert.Equal(0f, checkmark.transform.position.y);
 			Seconds(1f);
@@ -106,6 +108,13 @@ namespace FloorIsLava.Tests
 			Assert.Equal(1, finished);
 			Assert.Equal(2, started);
 			Assert.Equal(1f, panel.transform.localScale.x, 3);
+
+			// Stopping another wrapper than its own stops that one.
+			AlrenixAnimationWrapper other = new AlrenixAnimationWrapper();
+			yoyo.animationWrapper.isDone = false;
+			yoyo.StopAnimation(other);
+			Assert.True(other.isDone);
+			Assert.False(yoyo.animationWrapper.isDone);
 		}
 	}
 }

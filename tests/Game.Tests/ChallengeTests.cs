@@ -56,6 +56,9 @@ namespace FloorIsLava.Tests
 			Assert.Contains("CompletedDescription: Pass 10 platforms in one run", screen);
 			Assert.Contains("NewChallenge: new challenge 2", screen);
 			Assert.Contains("NewDescription: Collect 10 coins", screen);
+			// Closed and opened again before its reward: the reward comes once.
+			ChallengeCompletedAnimationStages.Instance.gameObject.SetActive(false);
+			ChallengeCompletedAnimationStages.Instance.gameObject.SetActive(true);
 			game.Run("wait 4");
 			Assert.Equal(coins + ChallengeManager.ChallengeReward, JobSteps.Coins);
 			Assert.Null(game.Text("CompletedChallenge"));
@@ -86,6 +89,17 @@ namespace FloorIsLava.Tests
 			Assert.Equal(25, JobSteps.Coins);
 			Assert.True(button.activeSelf);
 			Assert.Equal(1, Current.GetChallengeIndex());
+
+			// Skipping the last challenge completes them all, kept across a restart.
+			ChallengeManager.Instance.SaveChallenge(1, 2, 0, 0, 16);
+			game.Restart();
+			JobSteps.Give(200);
+			GameEventManager.Instance.Notify("OnHandleSkipEvent", new GameEventArgs(button));
+			game.Run("answer Buy");
+			Assert.Equal(25, JobSteps.Coins);
+			Assert.True(ChallengeManager.Instance.AllChallengesComplete());
+			game.Restart();
+			Assert.True(ChallengeManager.Instance.AllChallengesComplete());
 		}
 
 		[Fact]
@@ -117,6 +131,12 @@ namespace FloorIsLava.Tests
 			Run("OnScoreIncrease", 3);
 			Assert.NotEqual(exact, Current.GetChallengeIndex());
 
+			// With z one, x is the target: part of the way there is measured against x.
+			Add("{ \"challengeText\": \"Pass [x]\", \"objective\": \"Platforms\", \"condition\": \"None\", \"values\": [ { \"x\": 10, \"y\": 0, \"z\": 1 } ] }");
+			Notify("OnScoreIncrease", 2);
+			Assert.False(Current.GetPartialCompletion(0.5f, 0.5f));
+			Assert.Null(Record.Exception(() => new ChallengeModel(null, 0, 1, 0, 0, 0)));
+
 			int range = Add("{ \"challengeText\": \"Pass [x] to [y]\", \"objective\": \"Platforms\", \"condition\": \"None\", \"values\": [ { \"x\": 3, \"y\": 2, \"z\": 0 } ] }");
 			Assert.Equal("Pass 3 to 5", ChallengeManager.Instance.challengeController.RecentChallengeDescription);
 			Run("OnScoreIncrease", 6);
@@ -124,6 +144,17 @@ namespace FloorIsLava.Tests
 			Assert.Equal(0, Current.GetProgress());
 			Run("OnScoreIncrease", 5);
 			Assert.NotEqual(range, Current.GetChallengeIndex());
+		}
+
+		[Fact]
+		public void AViewWithAnEnabledEventIsShownAndHiddenByIt()
+		{
+			using var game = new GameSession();
+			ChallengeDebugView view = Object.FindObjectOfType<ChallengeDebugView>();
+			Build.Set(view, "viewEnabledToggleEvent", "ChallengeViewEnabled");
+			ChallengeManager.Instance.challengeController.InitializeChallengeViews();
+			GameEventManager.Instance.Notify("ChallengeViewEnabled", new GameEventArgs(false));
+			Assert.False(view.gameObject.activeSelf);
 		}
 
 		[Fact]

@@ -20,6 +20,20 @@ namespace FloorIsLava.Tests
 			Assert.Equal("Lucy", game.Text("UnlockedCharacter", "wait 3.5"));
 			game.Run("tap", "wait 0.5");
 			Assert.Null(game.Text("UnlockedCharacter"));
+
+			// The unlock wheel spins through the categories.
+			CharacterUnlockMachine.Instance.SpinPin(0);
+			game.Run("wait 0.5");
+			Assert.Contains(CharacterManager.Instance.CharacterSettings.Categories, c => c.Name == CharacterUnlockMachine.Instance.categoryText.text);
+
+			// Unlocked characters wear the unlocked material, locked ones the locked material.
+			CharacterSelectPanel panel = CharacterSelectPanel.Instance;
+			panel.unlockedCharacterMaterial = new UnityEngine.Material((UnityEngine.Shader)null);
+			panel.lockedCharacterMaterial = new UnityEngine.Material((UnityEngine.Shader)null);
+			panel.Reload();
+			game.Run("frames 1");
+			foreach (CharacterPanelItem item in panel.scrollBar.GetComponentsInChildren<CharacterPanelItem>())
+				Assert.Same(item.Name.text.Length > 0 ? panel.unlockedCharacterMaterial : panel.lockedCharacterMaterial, item.Image.material);
 			Assert.Equal("100", game.Text("CharacterPrice"));
 			Assert.Contains("no active button named BuyCharacter", game.Run("click BuyCharacter"));
 

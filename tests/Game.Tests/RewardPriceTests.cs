@@ -38,7 +38,7 @@ namespace FloorIsLava.Tests
 
 			Reward range = Coins(@"""intValue"":25,""minValue"":10,""maxValue"":20");
 			List<int> values = Enumerable.Range(0, 200).Select(i => range.GetValue()).ToList();
-			Assert.All(values, v => Assert.InRange(v, 10, 19));
+			Assert.All(values, v => Assert.InRange(v, 10, 20));
 			Assert.True(values.Distinct().Count() > 5);
 
 			Reward rounded = Coins(@"""minValue"":5,""maxValue"":60,""roundTo"":10");
@@ -68,7 +68,7 @@ namespace FloorIsLava.Tests
 			Assert.Equal(50, characters.GetPrice("IncreasePrice"));
 			Assert.Equal(0, characters.GetPrice("Missing"));
 
-			foreach (PriceItem item in new[] { characters, challenges })
+			foreach (PriceItem item in new[] { characters, challenges, null })
 			{
 				GameObject go = new GameObject("Price");
 				go.SetActive(false);

@@ -26,6 +26,13 @@ namespace FloorIsLava.Tests
 			Assert.Null(SaveManager.LoadArray<int>("Gone"));
 			SaveManager.DeleteAll();
 			Assert.False(SaveManager.Exists("TotalCurrency"));
+
+			// Deleted and stopped: nothing is kept, loads find nothing.
+			SaveManager.DeleteAndStopSaving();
+			SaveManager.Save(75, "TotalCurrency");
+			Assert.False(SaveManager.Exists("TotalCurrency"));
+			Assert.Equal(0, SaveManager.Load<int>("TotalCurrency"));
+			SaveManager.Delete("TotalCurrency");
 		}
 
 		[Fact]

@@ -107,7 +107,7 @@ namespace Alrenix.Framework.Rewards
 	    {
 	        if (roundTo == 0)
 	        {
-	            return Random.Range(min, max);
+	            return Random.Range(min, max + 1);
 	        }
 	        
 	        float minFloat = min;
@@ -115,10 +115,10 @@ namespace Alrenix.Framework.Rewards
 	        float roundToFloat = roundTo;
 	        
 	        // Round min and max to nearest multiple of roundToInt
-	        int lower = (int)Mathf.Round( (minFloat / roundToFloat) + ( 0.5f ) );
-	        int upper = (int)Mathf.Round( (maxFloat / roundToFloat) - ( 0.5f ) );
+	        int lower = (int)Mathf.Ceil( minFloat / roundToFloat );
+	        int upper = (int)Mathf.Floor( maxFloat / roundToFloat );
 	        
-	        return ( Random.Range( lower, upper ) )*roundTo;
+	        return ( Random.Range( lower, upper + 1 ) )*roundTo;
 	    }
 
 	    private int GetValueFromRange()

@@ -39,37 +39,39 @@ namespace Alrenix.Framework.Saving
 
         public static T Load<T>(string identifier)
         {
-            return saveController.Load<T>(identifier);
+            return stopSaving ? default(T) : saveController.Load<T>(identifier);
         }
 
         public static T[] LoadArray<T>(string identifier)
         {
-            return saveController.LoadArray<T>(identifier);
+            return stopSaving ? null : saveController.LoadArray<T>(identifier);
         }
 
         public static T[,] Load2DArray<T>(string identifier)
         {
-            return saveController.Load2DArray<T>(identifier);
+            return stopSaving ? null : saveController.Load2DArray<T>(identifier);
         }
 
         public static T[,,] Load3DArray<T>(string identifier)
         {
-            return saveController.Load3DArray<T>(identifier);
+            return stopSaving ? null : saveController.Load3DArray<T>(identifier);
         }
 
         public static object LoadObject(string identifier)
         {
-            return saveController.LoadObject(identifier);
+            return stopSaving ? null : saveController.LoadObject(identifier);
         }
 
         public static void Delete(string identifier)
         {
-            saveController.Delete(identifier);
+            if(!stopSaving)
+                saveController.Delete(identifier);
         }
 
         public static void DeleteAll()
         {
-            saveController.DeleteAll();
+            if(!stopSaving)
+                saveController.DeleteAll();
         }
 
         public static void DeleteAndStopSaving()
@@ -81,7 +83,7 @@ namespace Alrenix.Framework.Saving
 
         public static bool Exists(string identifier)
         {
-            return saveController.Exists(identifier);
+            return !stopSaving && saveController.Exists(identifier);
         }
 	}
 	

@@ -112,9 +112,9 @@ namespace Alrenix.Module.Character
                     characterPanelItem.LikePanel.SetActive(false);
 					characterPanelItem.description.gameObject.SetActive (false);
 
-                    if (lockedCharacterMaterial != null)
+                    if (unlockedCharacterMaterial != null)
                     {
-                        characterPanelItem.Image.material = lockedCharacterMaterial;
+                        characterPanelItem.Image.material = unlockedCharacterMaterial;
                     }
 				} else {
                     if (cItem.UnlockRequirement == true)
@@ -150,9 +150,9 @@ namespace Alrenix.Module.Character
                         characterPanelItem.LikePanel.SetActive(false);
 					}
 
-                    if (unlockedCharacterMaterial != null)
+                    if (lockedCharacterMaterial != null)
                     {
-                        characterPanelItem.Image.material = unlockedCharacterMaterial;
+                        characterPanelItem.Image.material = lockedCharacterMaterial;
                     }
                     characterPanelItem.Image.color = Color.black;
 				}

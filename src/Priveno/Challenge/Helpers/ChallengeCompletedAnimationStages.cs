@@ -75,6 +75,7 @@ namespace Alrenix.Module.Challenge
         public void OnDisable()
         {
             isPlayingAnimation = false;
+            CancelInvoke("GetReward");
             CancelInvoke("TriggerStage2");
             CancelInvoke("TriggerStage3");
             CancelInvoke("TriggerEnableSkip");   
@@ -124,6 +125,7 @@ namespace Alrenix.Module.Challenge
         private void TriggerStage3()
         {
             stage3.DOAnimate(true);
+            CancelInvoke("TriggerStage2");
             CancelInvoke("TriggerStage3");
 
             stageID = 3;

@@ -137,8 +137,8 @@ namespace Alrenix.Module.Challenge
 
 			foreach (ChallengeView view in challengeViews) {
 				if (!String.IsNullOrEmpty (view.GetViewEnabledEvent ())) {
-					GameEventManager.Instance.Subscribe (view.GetViewEnabledEvent (),
-						new ToggleViewEnabledEventHandler ().ExecuteEvent);
+					ChallengeEventFactory<ChallengeView>.CreateEvent (view.GetViewEnabledEvent (),
+						new ToggleViewEnabledEventHandler (), view);
 				}
 
 				if (!String.IsNullOrEmpty (view.GetSkipButtonEvent ())) {
@@ -195,6 +195,14 @@ namespace Alrenix.Module.Challenge
 			if (reward != default(Reward) && reward.GetRewardType() != "Currency") {
 				
 				challengeManager.InvokeChallengeReward (challengeNumber);
+			}
+			if (challengeNumber >= challengeManager.GetChallengeTotal ()) { // ALL challenges now complete
+				challengeCompleted = challengeNumber;
+				challengeManager.SetAllChallengesComplete (true);
+				SetViewsAllChallengesComplete ();
+				challengeModel = new EmptyChallengeModel (0, string.Empty);
+				challengeManager.SaveChallenge (index + 1, iteration, 0, 0, challengeNumber + 1);
+				return;
 			}
 			challengeModel = challengeManager.GetNewChallengeModel (index+1, iteration, challengeNumber + 1, 0,0);
 			Debug.Log ("Challenge Number : "+ challengeNumber);

@@ -269,7 +269,10 @@ namespace Alrenix.Framework.Stats
 		{
 			if(value > this.value)
 			{
-				this.value.SetValue<int>(value.GetValue<int>());
+				if(variableType == StatValue.StatValueType.Float)
+					this.value.SetValue<float>(value.GetValue<float>());
+				else
+					this.value.SetValue<int>(value.GetValue<int>());
 			}
 		}
 

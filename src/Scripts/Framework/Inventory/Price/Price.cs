@@ -19,7 +19,10 @@ namespace Alrenix.Framework.Inventory.Price
 
         void Awake()
         {
-            PriceManager.AddPriceItem(priceItem);
+            if (priceItem != null)
+            {
+                PriceManager.AddPriceItem(priceItem);
+            }
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Alrenix.Module.Character {
 		}
 
 		private void Start() {
-		
+			AssembleWheel();
 
 		}
 
@@ -72,6 +72,7 @@ namespace Alrenix.Module.Character {
             foreach (GameObject particle in UnlockedParticles) {
 				Destroy(particle);
 			}
+			UnlockedParticles.Clear();
 
 			transform.GetChild(0).gameObject.SetActive(false);
 			CharacterImage.SetActive(false);
@@ -146,7 +147,7 @@ namespace Alrenix.Module.Character {
 
 			int currentCategory = -1;
 			for (var i = 0; i < minRot.Length; i++) {
-				if (minRot[i] < rotation && rotation < maxRot[i]) {
+				if (minRot[i] <= rotation && rotation < maxRot[i]) {
 					currentCategory = i;
 					break;
 				}

@@ -339,7 +339,7 @@ namespace Alrenix.Framework {
 
             while (curDelay < overrideDelay)
             {
-                curDelay += Time.fixedDeltaTime;
+                curDelay += Time.deltaTime;
                 yield return waitForSeconds;
             }
 
@@ -488,7 +488,11 @@ namespace Alrenix.Framework {
 
 		
 		public bool StopAnimation (AlrenixAnimationWrapper wrapper = null) {
-			animationWrapper.isDone = true;
+			if (wrapper == null) {
+				wrapper = animationWrapper;
+			}
+
+			wrapper.isDone = true;
 
 			bool didStop = false;
 
@@ -500,9 +504,9 @@ namespace Alrenix.Framework {
                     StopCoroutines(animationWrapper.currentLerps);
                 }
 
-				if (animationWrapper.animationType.Equals (AnimationType.Position)) {
-						if (animationWrapper.animationPositionType.Equals (AnimationPositionType.Force)) {
-								animationWrapper.rigid.velocity = new Vector3 (0, 0, 0);
+				if (wrapper.animationType.Equals (AnimationType.Position)) {
+						if (wrapper.animationPositionType.Equals (AnimationPositionType.Force)) {
+								wrapper.rigid.velocity = new Vector3 (0, 0, 0);
 						}
 				}
 

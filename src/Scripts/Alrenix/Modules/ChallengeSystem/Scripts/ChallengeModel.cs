@@ -63,9 +63,8 @@ namespace Alrenix.Module.Challenge
                 valueX = challengeData.GetValueX(iteration, dynamicValue);
                 valueY = challengeData.GetValueY(iteration, valueX);
                 valueZ = challengeData.GetValueZ(iteration);
+                challengeText = challengeData.GetFilteredChallengeText(valueX, valueY, valueZ);
             }
-
-            challengeText = challengeData.GetFilteredChallengeText(valueX, valueY, valueZ);
 
             primaryProgressValue = progressValue;
             secondaryProgressValue = 0;
@@ -334,7 +333,7 @@ namespace Alrenix.Module.Challenge
 
         public bool GetPartialCompletion(float xCompletion, float zCompletion)
         {
-            if (valueZ > 0)
+            if (valueZ > 1)
             {
                 Debug.Log(primaryProgressValue + " / " + valueZ + " >= " + zCompletion);
                 return ((float)primaryProgressValue / (float)valueZ >= zCompletion);
