@@ -9,13 +9,13 @@ public class PreloadScene : MonoBehaviour {
     float wait;
     readonly WaitForSeconds Wait0_1s = new WaitForSeconds(0.1f);
 
-    public bool EnableTelbetor = true;
+    public bool EnableKetchapp = true;
     public float minimumLoadTime = 3;
     public float maximumLoadTime = 5;
 
     private void Start()
     {
-        if (EnableTelbetor && Ads._.adsEnabled)
+        if (EnableKetchapp && Ads._.adsEnabled)
         {
             KetchappPromo.RequestKetchappPromo();
         }
