@@ -12,7 +12,7 @@ public class Version : MonoBehaviour
     public const int Version103 = 103;
     public const int Version104 = 104;
 
-    public const int CurrentVersion = 103;
+    public const int CurrentVersion = Version103;
 
     void Awake()
     {
