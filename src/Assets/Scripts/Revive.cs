@@ -2,7 +2,6 @@ using Alrenix.Framework.Stats;
 using Alrenix.Framework.Utility;
 using Alrenix.Module.Challenge;
 using UnityEngine;
-using UnityEngine.Events;
 
 public class Revive : MonoBehaviour {
 
@@ -78,8 +77,8 @@ public class Revive : MonoBehaviour {
         if(Active)
         {
             AudioController._.StopRevive();
-            Ads._.OnRewardAction = new UnityAction(DoRevive);
-            Ads._.OnNoRewardAction = new UnityAction(DoNotRevive);
+            Ads._.OnRewardAction = DoRevive;
+            Ads._.OnNoRewardAction = DoNotRevive;
             Ads._.PlayRewardedAd();
             Active = false;
         }

@@ -1,5 +1,4 @@
 using Heyzap;
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
@@ -76,8 +75,8 @@ public class Ads : MonoBehaviour
 			return;
 		}
 		Ads._ = this;
-		int @int = PlayerPrefs.GetInt("AdsFree", 0);
-		if (@int > 0 && !OpenMediationSuiteOnLaunch)
+		int adsFree = PlayerPrefs.GetInt("AdsFree", 0);
+		if (adsFree > 0 && !OpenMediationSuiteOnLaunch)
 		{
 			this.adsEnabled = false;
 			return;
@@ -144,7 +143,7 @@ public class Ads : MonoBehaviour
 		});
 		if (KetchappPromoDelegate.instance)
 		{
-			KetchappPromoDelegate.instance.listener = new Action<string>(KetchappListener);
+			KetchappPromoDelegate.instance.listener = KetchappListener;
 		}
 	}
 
@@ -164,11 +163,10 @@ public class Ads : MonoBehaviour
 	{
 		if (this.adsEnabled && !this._doNotShowBanner)
 		{
-			HZBannerShowOptions hZBannerShowOptions = new HZBannerShowOptions();
-			hZBannerShowOptions.Tag = "default";
-			hZBannerShowOptions.Position = "bottom";
-			HZBannerShowOptions o = hZBannerShowOptions;
-			HZBannerAd.ShowWithOptions(o);
+			HZBannerShowOptions options = new HZBannerShowOptions();
+			options.Tag = "default";
+			options.Position = "bottom";
+			HZBannerAd.ShowWithOptions(options);
 		}
 	}
 
@@ -176,12 +174,11 @@ public class Ads : MonoBehaviour
 	{
 		if (this.adsEnabled)
 		{
-			HZShowOptions hZShowOptions = new HZShowOptions();
-			hZShowOptions.Tag = "default";
-			HZShowOptions o = hZShowOptions;
+			HZShowOptions options = new HZShowOptions();
+			options.Tag = "default";
 			if (HZInterstitialAd.IsAvailable())
 			{
-				HZInterstitialAd.ShowWithOptions(o);
+				HZInterstitialAd.ShowWithOptions(options);
 			}
 		}
 	}
@@ -194,10 +191,9 @@ public class Ads : MonoBehaviour
 		}
 		this._isPlayingRewardedAd = true;
 		base.Invoke("InvokePlayingRewardedAd", 5f);
-		HZIncentivizedShowOptions hZIncentivizedShowOptions = new HZIncentivizedShowOptions();
-		hZIncentivizedShowOptions.Tag = "default";
-		HZIncentivizedShowOptions o = hZIncentivizedShowOptions;
-		HZIncentivizedAd.ShowWithOptions(o);
+		HZIncentivizedShowOptions options = new HZIncentivizedShowOptions();
+		options.Tag = "default";
+		HZIncentivizedAd.ShowWithOptions(options);
 	}
 
 	private void InvokePlayingRewardedAd()
