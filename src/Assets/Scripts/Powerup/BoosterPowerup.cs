@@ -35,9 +35,9 @@ public class BoosterPowerup : Powerup
 		
 		GameEventManager.Instance.Subscribe("OnScoreIncrease", ScoreAdded);
 		
-		int lastPosition = WorldCreator._.spawnedPlatforms - ScoreController._.score;
+		int landingsToWait = WorldCreator._.spawnedPlatforms - ScoreController._.score;
 
-		WorldCreator._.SetBoosterLandingCounter(positionsToGo - lastPosition+1);
+		WorldCreator._.SetBoosterLandingCounter(positionsToGo - landingsToWait+1);
 
 		
 		GetComponentInChildren<MeshRenderer>().enabled = false;

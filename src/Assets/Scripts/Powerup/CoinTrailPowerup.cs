@@ -94,17 +94,17 @@ public class CoinTrailPowerup : Powerup
         zPreviousSpawn += distanceBetweenCoins;
         Ray ray = new Ray(new Vector3(transform.position.x, transform.position.y, zPreviousSpawn), Vector3.down);
         RaycastHit hit;
-        bool hitIsNotNaN = Physics.Raycast(ray, out hit, 60, layerMask);
+        bool hasHit = Physics.Raycast(ray, out hit, 60, layerMask);
 
         float height = lastHeight - hit.point.y;
 
-        if (lastHeight != -1 && height > 0.2f && hitIsNotNaN != false)
+        if (lastHeight != -1 && height > 0.2f && hasHit != false)
         {
             Vector3 startPosition = WorldCreator._.getCenter(lastObject.GetComponent<BoxCollider>());
 
             StartCoroutine(SpawnCoinJumpTrail(startPosition));
         }
-        else if(hitIsNotNaN)
+        else if(hasHit)
         {
             lastCoin = WorldCreator._.SpawnCurrency(hit.point + Vector3.up * coinTrailHeigth);
             lastCoin.GetComponent<CurrencyScript>().particles[0].maxParticles = amountOfCoinParticles;
@@ -112,7 +112,7 @@ public class CoinTrailPowerup : Powerup
             coinsLeft--;
         }
 
-        if( hitIsNotNaN)
+        if( hasHit)
         {
             lastHeight = hit.point.y;
             lastHitPosition = hit.point;

@@ -40,9 +40,9 @@ public class PowerupSettings : ScriptableObject
 		powerups.Add(newPowerup);
 	}
 
-	public PowerupData GetPowerupData(int challengeIndex)
+	public PowerupData GetPowerupData(int powerupIndex)
 	{
-		return powerups[challengeIndex];
+		return powerups[powerupIndex];
 	}
 
     public int GetPowerupsAmount()

@@ -87,9 +87,9 @@ namespace Alrenix.Module.Powerup
 			return powerupUnlockedTiers [powerup];
 		}
 
-		void UpgradeTier (int tier)
+		void UpgradeTier (int powerup)
 		{
-			powerupUnlockedTiers [tier]++;
+			powerupUnlockedTiers [powerup]++;
 		}
 
 		public int GetAmountOfPowerups ()
@@ -97,9 +97,9 @@ namespace Alrenix.Module.Powerup
 			return powerupUnlockedTiers.Length;
 		}
 
-		public void SetUnlockTier (int tier, int value)
+		public void SetUnlockTier (int powerup, int value)
 		{
-			powerupUnlockedTiers[tier]=value;
+			powerupUnlockedTiers[powerup]=value;
 		}
 
 		public void BuyPowerup (PanelPowerup powerup)
@@ -127,9 +127,9 @@ namespace Alrenix.Module.Powerup
 
 		public bool ShowPowerupMenuIndicator ()
 		{
-			int powerup = GetMostExpensivePowerup ();
+			int mostExpensive = GetMostExpensivePowerup ();
 
-			if (powerup == -1) {
+			if (mostExpensive == -1) {
 				//No powerups left
 				return false;
 			}
@@ -137,7 +137,7 @@ namespace Alrenix.Module.Powerup
 			Stat totalCurrency = StatManager.Instance.GetStatFromName ("TotalCurrency");
 			int currency = totalCurrency.value.GetValue<int> ();
 
-			return (currency >= powerup);
+			return (currency >= mostExpensive);
 		}
 
 		public int GetMostExpensivePowerup ()

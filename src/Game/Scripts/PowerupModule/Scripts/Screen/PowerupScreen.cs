@@ -60,7 +60,7 @@ public class PowerupScreen : MonoBehaviour
 
 	void CreatePowerupPanel (PowerupData powerupData, int id)
 	{
-		GameObject powerupPanel = (GameObject)Instantiate (powerupPanelPrefab, powerupPanelFrame, false);
+		GameObject powerupPanel = Instantiate (powerupPanelPrefab, powerupPanelFrame, false);
 		powerupPanel.transform.localScale = Vector3.one;
 		panels.Add (powerupPanel);
 		powerupPanel.SetActive (false);
