@@ -160,9 +160,9 @@ public class MainMenu : MonoBehaviour
 		}
     }
 	
-	private void EscapeResult(string _in)
+	private void EscapeResult(string _buttonPressed)
 	{
-		switch(_in) {
+		switch(_buttonPressed) {
 			case("Yes"):
 				Application.Quit();
 				break;

@@ -60,9 +60,9 @@ public class ShareScreenshot : MonoBehaviour {
     {
         gameObject.SetActive(true);
         string value = Singleton<StatManager>.Instance.GetStatFromName("Score").value.ToString(null);
-        currentShareText = shareText.Replace("[score]", value.ToString());
+        currentShareText = shareText.Replace("[score]", value);
         currentShareText = currentShareText.Replace("[link]", linkToJellyEscape);
-        score.text = value.ToString(); 
+        score.text = value; 
         StartCoroutine(Save(save));
     }
 
