@@ -4,7 +4,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Jobs 1 and 2 (launch, a run) and the gameplay rules a run rests on (issue 7).
+	// The launch, a run, and the gameplay rules a run rests on.
 	public class LaunchRunTests
 	{
 		[Fact]

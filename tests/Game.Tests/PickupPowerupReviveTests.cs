@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Jobs 3, 4 and 5: pickups, powerups, revive.
+	// Pickups, powerups, revive.
 	public class PickupPowerupReviveTests
 	{
 		[Fact]

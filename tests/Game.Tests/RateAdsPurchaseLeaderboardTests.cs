@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Jobs 11 to 14: rate me, ads, in-app purchases, the leaderboard.
+	// Rate me, ads, in-app purchases, the leaderboard.
 	public class RateAdsPurchaseLeaderboardTests
 	{
 		const string Ask = "[alert] Having fun?";

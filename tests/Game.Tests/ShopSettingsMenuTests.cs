@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Jobs 8, 9 and 10: the powerup shop, the settings, the main menu.
+	// The powerup shop, the settings, the main menu.
 	public class ShopSettingsMenuTests
 	{
 		[Fact]
