@@ -2,6 +2,7 @@ using UnityEngine;
 using Alrenix.Framework.Utility;
 using Alrenix.Framework.Events;
 using Alrenix.Framework.Inventory.Currency;
+using Alrenix.Framework.Stats;
 using System.Collections.Generic;
 
 namespace Alrenix.Framework.Rewards
@@ -151,7 +152,7 @@ namespace Alrenix.Framework.Rewards
         {
             LastReward = this;
 
-			SingletonClass< GameEventManager >.Instance.Notify("RewardTotal" + rewardType.RewardTypeString, new GameEventArgs(this.intValue, 492876847));
+			SingletonClass< GameEventManager >.Instance.Notify("RewardTotal" + rewardType.RewardTypeString, new GameEventArgs(this.intValue, Stat.RewardCode));
 
             RewardType.GetRewardTypeFromName(GetRewardType()).GrantReward(this);
         }

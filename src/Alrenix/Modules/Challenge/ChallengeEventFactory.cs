@@ -4,6 +4,7 @@ using Alrenix.Framework.Utility;
 using Alrenix.Framework.Events;
 using System;
 using Alrenix.Framework.Rewards;
+using Alrenix.Framework.Stats;
 
 namespace Alrenix.Module.Challenge
 {
@@ -150,8 +151,8 @@ namespace Alrenix.Module.Challenge
 					progressAmount = progressArg.Value;
 				}
 				if (argsObj.Length > 1) {
-					int? chksm = argsObj [1] as int?;
-					if (chksm.HasValue && chksm.Value == 492876847) {
+					int? code = argsObj [1] as int?;
+					if (code.HasValue && code.Value == Stat.RewardCode) {
 						return;
 					}
 				}

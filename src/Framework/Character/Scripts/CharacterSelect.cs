@@ -244,7 +244,7 @@ namespace Alrenix.Module.Character
 
 		public void RewardMoney ()	
 		{
-			GameEventManager.Instance.Notify ("RewardTotalCurrency", new GameEventArgs (25, 492876847));
+			GameEventManager.Instance.Notify ("RewardTotalCurrency", new GameEventArgs (CommonConstants.moneyRewardPerAd, Stat.RewardCode));
 
 			AudioController._.CurrencyReward ();
 
@@ -283,10 +283,10 @@ namespace Alrenix.Module.Character
 					CharacterBuyButton.GetComponent <Button> ().interactable = true;
 				}
 
-				bool a = CharacterManager.Instance.CanUnlockRandomCharacter ();
-				bool b = totalCurrency.HasCurrency (CharacterManager.Instance.CharacterBuyCost);
+				bool hasRandomCharacter = CharacterManager.Instance.CanUnlockRandomCharacter ();
+				bool enoughCurrency = totalCurrency.HasCurrency (CharacterManager.Instance.CharacterBuyCost);
 
-				if (a && b) {
+				if (hasRandomCharacter && enoughCurrency) {
 					CharacterBuyAnimation.DORestart (false);
 					CharacterRewardAnimation.DORewind ();
 				} else {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Alrenix.Framework.Events;
 using Alrenix.Framework;
+using Alrenix.Framework.Stats;
 using Alrenix.Framework.Utility;
 
 
@@ -100,8 +101,8 @@ namespace Alrenix.Module.Challenge
 
         private void GetReward()
         {
-            GameEventManager.Instance.Notify("RewardTotalCurrency", new GameEventArgs(15, 492876847));
-			AudioController.@_.CurrencyReward ();
+            GameEventManager.Instance.Notify("RewardTotalCurrency", new GameEventArgs(ChallengeManager.ChallengeReward, Stat.RewardCode));
+			AudioController._.CurrencyReward ();
         }
 
         private void TriggerStage2()

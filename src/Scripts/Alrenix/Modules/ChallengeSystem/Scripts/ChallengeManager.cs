@@ -53,7 +53,7 @@ namespace Alrenix.Module.Challenge
 
             if (Version.IsFirstTimeOnCurrentVersion)
             {
-                if (Version.PreviousVersion < 103)
+                if (Version.PreviousVersion < Version.Version103)
                 {
                     int challenges = challengeController.GetChallengeCompleted();
                     if (challenges > 0)
