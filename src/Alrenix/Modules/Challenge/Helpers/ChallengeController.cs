@@ -226,18 +226,18 @@ namespace Alrenix.Module.Challenge
 			
 			int index = (int)args.GetArg(0);
 			int iteration = (int)args.GetArg(1);
-			int challengeNumber = (int)args.GetArg(2);
-			int id = (int)args.GetArg(3);
-			int states = (int)args.GetArg(4);
+			int dynamicValue = (int)args.GetArg(2);
+			int progress = (int)args.GetArg(3);
+			int challengeNumber = (int)args.GetArg(4);
 			
 			string description = (string)args.GetArg(5);
 
             foreach (ChallengeView view in challengeViews)
             {
                 RecentChallengeDescription = description;
-                view.SetChallenge(description, states); }
+                view.SetChallenge(description, challengeNumber); }
 			
-			challengeManager.SaveChallenge(index,iteration, challengeNumber , id, states);
+			challengeManager.SaveChallenge(index,iteration, dynamicValue , progress, challengeNumber);
 		}
 		private void HandleInGameCompletionEvent (object sender, GameEventArgs args)
 		{
@@ -287,14 +287,14 @@ namespace Alrenix.Module.Challenge
 		private void HandleCompletionCheckEvent(object sender, GameEventArgs args)
 		{
 			challengeTries ++;
-			int cIdx = (int)args.GetArg(0);
-			int index = (int)args.GetArg(1);
-			int iteration = (int)args.GetArg(2);
-			int challengeNumber = (int)args.GetArg(3);
-			int id = (int)args.GetArg(4);
-			challengeManager.SaveChallenge(cIdx, index, iteration, challengeNumber , id);
+			int index = (int)args.GetArg(0);
+			int iteration = (int)args.GetArg(1);
+			int dynamicValue = (int)args.GetArg(2);
+			int progress = (int)args.GetArg(3);
+			int challengeNumber = (int)args.GetArg(4);
+			challengeManager.SaveChallenge(index, iteration, dynamicValue, progress , challengeNumber);
 			if(challengeManager.challengeSettings.EnableSkipChallenge)
-				HandleCheckSkip(cIdx);
+				HandleCheckSkip(index);
 
 
 		}
