@@ -38,8 +38,7 @@ namespace Alrenix.Module.Character
 
 		public bool IsAvailable () 
 		{
-			bool a = true;
-			return gameObject.activeInHierarchy == a;
+			return gameObject.activeInHierarchy;
 		}
 
 		void OnEnable ()
@@ -57,7 +56,7 @@ namespace Alrenix.Module.Character
                     if (CharacterManager.InstanceExists() && GetCurrentCharacterItem() != null && CharacterManager.Instance.CharactersUnlocked[GetCurrentCharacterItem().ID])
                         menuCharacter.SelectedCharacter = GetCurrentCharacterItem();
 
-                    characterTag.GetComponent <Text>().text = menuCharacter.SelectedCharacter.Category;
+                    characterTag.text = menuCharacter.SelectedCharacter.Category;
 
                     if (tempDescriptionText != null)
                     {
@@ -87,13 +86,13 @@ namespace Alrenix.Module.Character
 				CharacterItem cItem = characters [i];
 
 				if (lastCategory >= 0 && cItem.CategoryInt != lastCategory) {
-					GameObject divider = Instantiate (dividerPrefab, scrollBar.transform) as GameObject;
+					GameObject divider = Instantiate (dividerPrefab, scrollBar.transform);
 					divider.transform.localScale = Vector3.one;
 					divider.transform.localPosition = new Vector3 (divider.transform.localPosition.x, divider.transform.localPosition.y, 0);
 					xPos += 100;
 				}
 
-				GameObject character = Instantiate (characterPrefab, scrollBar.transform) as GameObject;
+				GameObject character = Instantiate (characterPrefab, scrollBar.transform);
 				character.SetActive (true);
 				character.transform.localScale = Vector3.one;
 				character.transform.localPosition = new Vector3 (character.transform.localPosition.x, character.transform.localPosition.y, 0);
@@ -174,9 +173,9 @@ namespace Alrenix.Module.Character
 			if (menuCharacter == null || menuCharacter.scroll == null)
 				return null;
 			
-			int a = menuCharacter.scroll.GetNearestID (scrollBar.GetComponent <RectTransform> ().offsetMin.x);
-			a = Mathf.Clamp (a, 0, CharacterManager.Instance.CharacterSettings.Characters.Count - 1);
-			return CharacterManager.Instance.CharacterSettings.Characters [a];
+			int index = menuCharacter.scroll.GetNearestID (scrollBar.GetComponent <RectTransform> ().offsetMin.x);
+			index = Mathf.Clamp (index, 0, CharacterManager.Instance.CharacterSettings.Characters.Count - 1);
+			return CharacterManager.Instance.CharacterSettings.Characters [index];
 		}
 
 		public int GetCharacterArrayPos (CharacterItem ci)
@@ -192,9 +191,9 @@ namespace Alrenix.Module.Character
 
 		public string GetUnlockRateText ()
 		{
-			int a = CharacterManager.Instance.GetUnlockedCount (true);
-			int b = CharacterManager.Instance.GetUnlockableTotal (true);
-			return a.ToString () + "/" + b.ToString (); 
+			int unlocked = CharacterManager.Instance.GetUnlockedCount (true);
+			int total = CharacterManager.Instance.GetUnlockableTotal (true);
+			return unlocked.ToString () + "/" + total.ToString (); 
 		}
 	}
 

@@ -25,9 +25,9 @@ namespace Alrenix.Module.Character
 			float returnVal = 0;
 
 			for (int i = 0; i < SnapPoints.Count; i++) {
-				float a = Mathf.Abs (-SnapPoints [i] - x);
-				if (a < nearestVal) {
-					nearestVal = a;
+				float distance = Mathf.Abs (-SnapPoints [i] - x);
+				if (distance < nearestVal) {
+					nearestVal = distance;
 					returnVal = -SnapPoints [i];
 				}
 			}
@@ -40,9 +40,9 @@ namespace Alrenix.Module.Character
 			int returnIndex = -1;
 
 			for (int i = 0; i < SnapPoints.Count; i++) {
-				float a = Mathf.Abs (-SnapPoints [i] - x);
-				if (a < nearestVal) {
-					nearestVal = a;
+				float distance = Mathf.Abs (-SnapPoints [i] - x);
+				if (distance < nearestVal) {
+					nearestVal = distance;
 					returnIndex = i;
 				}
 			}
@@ -103,8 +103,8 @@ namespace Alrenix.Module.Character
 			if (rectTransform == null)
 				rectTransform = GetComponent <RectTransform> ();
 
-			Vector2 ap = rectTransform.offsetMin;
-			if (-ap.x < SnapPoints [0]) {
+			Vector2 offset = rectTransform.offsetMin;
+			if (-offset.x < SnapPoints [0]) {
 				rectTransform.offsetMin = new Vector2 (-SnapPoints [0], rectTransform.offsetMin.y);
 				vel = 0;
 				return;

@@ -93,14 +93,14 @@ namespace Alrenix.Module.Character
 		public int GetFreshID ()
 		{
 
-			int a = 1;
+			int id = 1;
 			for (int i = 0; i < Characters.Count; i++) {
-				if (Characters [i].ID == a) {
+				if (Characters [i].ID == id) {
 					i = -1;
-					a++;
+					id++;
 				}
 			}
-			return a;
+			return id;
 		}
 	}
 }

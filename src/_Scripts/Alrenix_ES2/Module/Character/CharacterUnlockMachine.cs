@@ -56,8 +56,7 @@ namespace Alrenix.Module.Character {
 
         public bool IsAvailable()
         {
-            bool available = true;
-            return gameObject.activeInHierarchy == available;
+            return gameObject.activeInHierarchy;
         }
 
         public void OpenMenu() {
@@ -96,7 +95,7 @@ namespace Alrenix.Module.Character {
 			Spin(degrees);
 		}
 
-		Coroutine spinc;
+		Coroutine spinRoutine;
 
 		private void Spin(float degrees) {
 
@@ -104,11 +103,11 @@ namespace Alrenix.Module.Character {
 				im.enabled = true;
 			}
 
-			if (spinc != null) {
-				StopCoroutine(spinc);
+			if (spinRoutine != null) {
+				StopCoroutine(spinRoutine);
 			}
 
-			spinc = StartCoroutine(SpinCoroutine(degrees));
+			spinRoutine = StartCoroutine(SpinCoroutine(degrees));
 		}
 
 		private IEnumerator SpinCoroutine(float degrees) {
@@ -125,7 +124,7 @@ namespace Alrenix.Module.Character {
 
 				i += stepsAtOnce;
 			}
-			spinc = null;
+			spinRoutine = null;
 
 			OnSpinEnd();
 
@@ -189,14 +188,14 @@ namespace Alrenix.Module.Character {
 			AudioController._.CharacterUnlockCelebration();
 			characterText.text = CharacterManager.Instance.UnlockedCharacter.Name;
 			PresentTransform.gameObject.SetActive(false);
-            UnlockedMesh = Instantiate(CharacterManager.Instance.UnlockedCharacter.Model, PlayerHolder) as GameObject;
+            UnlockedMesh = Instantiate(CharacterManager.Instance.UnlockedCharacter.Model, PlayerHolder);
 			UnlockedMesh.SetActive(true);
 			UnlockedMesh.transform.localScale = Vector3.one;
 			UnlockedMesh.transform.localPosition = Vector3.zero;
 			UnlockedMesh.transform.Rotate(0, 180, 0);
 
 			foreach (GameObject particle in PresentParticles) {
-				GameObject newParticle = Instantiate(particle, PresentTransform.parent) as GameObject;
+				GameObject newParticle = Instantiate(particle, PresentTransform.parent);
 				newParticle.SetActive(true);
 				newParticle.transform.localPosition = particle.transform.position;
 				newParticle.transform.localScale = particle.transform.localScale;
@@ -247,7 +246,7 @@ namespace Alrenix.Module.Character {
 				float fractionSize = unlockSize[i] / totalSize;
 				minRot[i] = 360f * currentFill;
 
-				GameObject CircleSlice = Instantiate(CirclePrefab, CircleFillTransform) as GameObject;
+				GameObject CircleSlice = Instantiate(CirclePrefab, CircleFillTransform);
 				CircleSlice.transform.localScale = Vector3.one;
 				CircleSlice.name = "SpinSlice" + i;
 				CircleSlice.transform.localPosition = Vector3.zero;
