@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Job 6 and the challenge rules (issue 5), through ChallengeManager and ChallengeController as the game joins them.
+	// Challenges and their rules, through ChallengeManager and ChallengeController as the game joins them.
 	public class ChallengeTests
 	{
 		static ChallengeModel Current => (ChallengeModel)ChallengeManager.Instance.GetCurrentChallenge();

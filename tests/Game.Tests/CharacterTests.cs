@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FloorIsLava.Tests
 {
-	// Job 7 and the buying rules (issue 6), through CharacterSelect.UnlockCharacterForCurrency as the buy button calls it.
+	// Buying, unlocking and selecting characters, and the buying rules, through CharacterSelect.UnlockCharacterForCurrency as the buy button calls it.
 	public class CharacterTests
 	{
 		[Fact]
